@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+using LitJson;
+
+public class StoreProductData
+{
+	public string productId;
+	public string priceText;
+}
