@@ -380,6 +380,13 @@ public class DamageManager : MonoBehaviour {
 	}
 
 	void UpdateCatObjLayer(){
+		// Before the first character exists the name is only kept; updateCatObj applies it.
+		if(catObj==null){
+			return;
+		}
+		foreach (SpriteRenderer sr in catObj.GetComponentsInChildren<SpriteRenderer>(true)) {
+			sr.sortingLayerName = catObjLayerName;
+		}
 	}
 
 

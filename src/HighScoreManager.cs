@@ -106,10 +106,26 @@ public class HighScoreManager : MonoBehaviour
 
 	private void SendScore()
 	{
+		decimal highScore = HighScore.Get ();
+		if (highScore <= lastSentScore) {
+			return;
+		}
+		long score = highScore > MAX_RANKING_SCORE ? MAX_RANKING_SCORE : (long)highScore;
+		GameCenter.ReportScore (Define.LEADERBOARD_ID, score, (success) => {
+			if (success) {
+				lastSentScore = highScore;
+				UpdateRank ();
+			}
+		});
 	}
 
 	private void UpdateRank()
 	{
+		GameCenter.GetRank (Define.LEADERBOARD_ID, (result) => {
+			rank = result;
+			isDispRank = rank > 0;
+			rankText.text = "rank " + rank.ToString ();
+		});
 	}
 
 	private void UpdateScoreText()
@@ -119,10 +135,11 @@ public class HighScoreManager : MonoBehaviour
 
 	public void OnShowLeaderBoardButtonClick()
 	{
+		GameCenter.ShowLeaderboardUI ();
 	}
 
 	public bool IsAvailableRanking()
 	{
-		return false;
+		return GameCenter.IsAvailable ();
 	}
 }

@@ -274,6 +274,7 @@ public class StageManager : MonoBehaviour {
 			stageClearButtonBox.SetActive(true);
 			uTools.uTweenScale uTS = stageClearButtonBox.GetComponent<uTools.uTweenScale>();
 			uTS.Play(uTools.PlayDirection.Forward);
+			showReviewDialog();
 
 
 

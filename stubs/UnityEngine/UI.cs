@@ -1,0 +1,176 @@
+// Stand-in for Unity's UI system (UnityEngine.UI, UnityEngine.Events) and immediate-mode GUI: components
+// that keep their state, events that the host fires when a person clicks, toggles or types, and GUI.Button
+// answering true once after the host's `gui LABEL`.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+
+namespace UnityEngine.Events
+{
+	public abstract class UnityEventBase
+	{
+		/// <summary>Listeners set in the scene: a target object and the method called on it, copied with their object.</summary>
+		internal List<(Object target, Delegate call)> persistent = new List<(Object, Delegate)>();
+		internal abstract UnityEventBase CloneWith(Func<Object, Object> map);
+
+		protected UnityEventBase CopyTo(UnityEventBase copy, Func<Object, Object> map)
+		{
+			foreach (var (target, call) in persistent)
+			{
+				var mapped = map(target);
+				copy.persistent.Add((mapped, Delegate.CreateDelegate(call.GetType(), mapped, call.Method)));
+			}
+			return copy;
+		}
+	}
+
+	public class UnityEvent : UnityEventBase
+	{
+		[NonSerialized] Action runtime;
+		public void AddListener(UnityAction call) => runtime += () => call();
+		public void RemoveAllListeners() => runtime = null;
+		/// <summary>A listener set in the scene: `target` is what a clone of the object points it at.</summary>
+		public void AddPersistentListener(Object target, Action call) => persistent.Add((target, call));
+		public void Invoke()
+		{
+			foreach (var (target, call) in persistent.ToList()) if (target) ((Action)call)();
+			runtime?.Invoke();
+		}
+		internal override UnityEventBase CloneWith(Func<Object, Object> map) => CopyTo(new UnityEvent(), map);
+	}
+
+	public class UnityEvent<T> : UnityEventBase
+	{
+		[NonSerialized] Action<T> runtime;
+		public void AddListener(UnityAction<T> call) => runtime += v => call(v);
+		public void AddPersistentListener(Object target, Action<T> call) => persistent.Add((target, call));
+		public void Invoke(T value)
+		{
+			foreach (var (target, call) in persistent.ToList()) if (target) ((Action<T>)call)(value);
+			runtime?.Invoke(value);
+		}
+		internal override UnityEventBase CloneWith(Func<Object, Object> map) => CopyTo((UnityEventBase)Activator.CreateInstance(GetType()), map);
+	}
+
+	public delegate void UnityAction();
+	public delegate void UnityAction<T>(T arg0);
+}
+
+namespace UnityEngine.UI
+{
+	public class Graphic : Behaviour
+	{
+		public Color color { get; set; } = Color.white;
+	}
+
+	public class Text : Graphic
+	{
+		public string text { get; set; } = "";
+		public int fontSize { get; set; } = 14;
+	}
+
+	public class Image : Graphic
+	{
+		public Sprite sprite { get; set; }
+		public void SetNativeSize()
+		{
+			if (sprite != null && transform is RectTransform r && sprite.rect.width > 0) r.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
+		}
+	}
+
+	public struct SpriteState
+	{
+		public Sprite highlightedSprite { get; set; }
+		public Sprite pressedSprite { get; set; }
+		public Sprite disabledSprite { get; set; }
+	}
+
+	public class Selectable : Behaviour
+	{
+		public enum Transition { None, ColorTint, SpriteSwap, Animation }
+		public bool interactable { get; set; } = true;
+		public Transition transition { get; set; } = Transition.ColorTint;
+		public SpriteState spriteState { get; set; }
+		/// <summary>Whether a person can use it now: active, enabled and interactable.</summary>
+		public bool IsUsable() => isActiveAndEnabled && interactable;
+	}
+
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+	}
+
+	public class Toggle : Selectable
+	{
+		public class ToggleEvent : UnityEvent<bool> { }
+		bool on = true;
+		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+		public bool isOn
+		{
+			get => on;
+			set
+			{
+				if (on == value) return;
+				on = value;
+				onValueChanged.Invoke(value);
+			}
+		}
+	}
+
+	public class Slider : Selectable
+	{
+		public float minValue { get; set; }
+		public float maxValue { get; set; } = 1;
+		float current;
+		public float value { get => current; set => current = Mathf.Clamp(value, minValue, maxValue); }
+	}
+
+	public class InputField : Selectable
+	{
+		public class OnChangeEvent : UnityEvent<string> { }
+		string current = "";
+		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+		public string text
+		{
+			get => current;
+			set
+			{
+				if (current == value) return;
+				current = value ?? "";
+				onValueChanged.Invoke(current);
+			}
+		}
+	}
+}
+
+namespace UnityEngine
+{
+	public static class GUI
+	{
+		static string pressed;
+		/// <summary>Labels of the buttons drawn last frame, for the host to show.</summary>
+		public static List<string> drawn = new List<string>();
+		static List<string> drawing = new List<string>();
+
+		/// <summary>The host's `gui LABEL`: that button answers true once.</summary>
+		public static void Press(string label) => pressed = label;
+
+		public static bool Button(Rect position, string text)
+		{
+			drawing.Add(text);
+			if (pressed != text) return false;
+			pressed = null;
+			return true;
+		}
+		public static void Label(Rect position, string text) { }
+		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) => value;
+
+		internal static void EndFrame()
+		{
+			drawn = drawing;
+			drawing = new List<string>();
+		}
+	}
+}
