@@ -180,7 +180,7 @@ namespace UnityEngine
 		}
 
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-		internal static MethodInfo FindMethod(Type type, string name)
+		public static MethodInfo FindMethod(Type type, string name)
 		{
 			if (methods.TryGetValue((type, name), out var found)) return found;
 			for (var t = type; t != null && found == null; t = t.BaseType)

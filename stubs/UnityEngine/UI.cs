@@ -10,18 +10,28 @@ namespace UnityEngine.Events
 {
 	public abstract class UnityEventBase
 	{
-		/// <summary>Listeners set in the scene: a target object and the method called on it, copied with their object.</summary>
-		internal List<(Object target, Delegate call)> persistent = new List<(Object, Delegate)>();
-		internal abstract UnityEventBase CloneWith(Func<Object, Object> map);
+		/// <summary>Listeners set in the scene: a target object, a method name and its fixed arguments (none: the event's value).</summary>
+		internal List<(Object target, string method, object[] args)> persistent = new List<(Object, string, object[])>();
 
-		protected UnityEventBase CopyTo(UnityEventBase copy, Func<Object, Object> map)
+		/// <summary>A listener set in the scene; a copy of the object gets it pointed at the copy of the target.</summary>
+		public void AddPersistentListener(Object target, string method, params object[] args) => persistent.Add((target, method, args));
+
+		internal UnityEventBase CloneWith(Func<Object, Object> map)
 		{
-			foreach (var (target, call) in persistent)
-			{
-				var mapped = map(target);
-				copy.persistent.Add((mapped, Delegate.CreateDelegate(call.GetType(), mapped, call.Method)));
-			}
+			var copy = (UnityEventBase)Activator.CreateInstance(GetType());
+			foreach (var (target, method, args) in persistent) copy.persistent.Add((map(target), method, args));
 			return copy;
+		}
+
+		protected void InvokePersistent(object value)
+		{
+			foreach (var (target, method, args) in persistent.ToList())
+			{
+				if (!target) continue;
+				var m = Engine.FindMethod(target.GetType(), method);
+				var a = args.Length > 0 ? args : m.GetParameters().Length > 0 ? new[] { value } : null;
+				if (target is Component c) Engine.Call(c, m, a); else m.Invoke(target, a);
+			}
 		}
 	}
 
@@ -30,27 +40,22 @@ namespace UnityEngine.Events
 		[NonSerialized] Action runtime;
 		public void AddListener(UnityAction call) => runtime += () => call();
 		public void RemoveAllListeners() => runtime = null;
-		/// <summary>A listener set in the scene: `target` is what a clone of the object points it at.</summary>
-		public void AddPersistentListener(Object target, Action call) => persistent.Add((target, call));
 		public void Invoke()
 		{
-			foreach (var (target, call) in persistent.ToList()) if (target) ((Action)call)();
+			InvokePersistent(null);
 			runtime?.Invoke();
 		}
-		internal override UnityEventBase CloneWith(Func<Object, Object> map) => CopyTo(new UnityEvent(), map);
 	}
 
 	public class UnityEvent<T> : UnityEventBase
 	{
 		[NonSerialized] Action<T> runtime;
 		public void AddListener(UnityAction<T> call) => runtime += v => call(v);
-		public void AddPersistentListener(Object target, Action<T> call) => persistent.Add((target, call));
 		public void Invoke(T value)
 		{
-			foreach (var (target, call) in persistent.ToList()) if (target) ((Action<T>)call)(value);
+			InvokePersistent(value);
 			runtime?.Invoke(value);
 		}
-		internal override UnityEventBase CloneWith(Func<Object, Object> map) => CopyTo((UnityEventBase)Activator.CreateInstance(GetType()), map);
 	}
 
 	public delegate void UnityAction();

@@ -1,0 +1,12 @@
+// Stand-in for Prime31's GooglePurchase: a purchase as the billing events report it (productId).
+public class GooglePurchase {
+	public string productId;
+
+	public GooglePurchase (string productId) {
+		this.productId = productId;
+	}
+
+	public override string ToString () {
+		return "<GooglePurchase> productId: " + productId;
+	}
+}
