@@ -300,6 +300,11 @@ namespace UnityEngine
 		/// <summary>Forgets every object, scene and saved value (tests start each case from here).</summary>
 		public static void Reset()
 		{
+			foreach (var go in objects)
+			{
+				go.destroyed = true;
+				foreach (var c in go.components) c.destroyed = true;
+			}
 			objects.Clear();
 			destroyQueue.Clear();
 			coroutines.Clear();
