@@ -103,11 +103,12 @@ namespace Player
 			busyFrames = 1;
 		}
 
-		/// <summary>Taps the first active object whose name or tag starts with the name, at its place on the screen.</summary>
+		/// <summary>Taps the first active object whose name or tag starts with the name, at its place on the screen
+		/// (objects with a collider first, those on a layer of their own such as the pops' before the rest).</summary>
 		static void Touch(string name)
 		{
 			var target = Engine.SceneObjects.Where(g => g.activeInHierarchy && (g.name.StartsWith(name) || g.tag.StartsWith(name)))
-				.OrderBy(g => g.GetComponent<Collider2D>() == null).FirstOrDefault();
+				.OrderBy(g => g.GetComponent<Collider2D>() == null).ThenBy(g => g.layer == 0).FirstOrDefault();
 			if (target == null) { Say("nothing called " + name); return; }
 			if (Camera.main == null) { Say("no camera"); return; }
 			var p = Camera.main.WorldToScreenPoint(target.transform.position);
