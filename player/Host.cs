@@ -18,6 +18,8 @@ namespace Player
 
 		public static void Start(string dataFolder, string noticeUrl)
 		{
+			quit = false;
+			busyFrames = 0;
 			PlayerPrefs.folder = dataFolder;
 			if (noticeUrl != null) Define.SERVER_NOTICE_ROOT_URL = noticeUrl.EndsWith("/") ? noticeUrl : noticeUrl + "/";
 			Scenes.RegisterAll();

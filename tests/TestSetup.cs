@@ -50,6 +50,27 @@ public static class TestSetup
 		Engine.LoadLevelNow("test");
 	}
 
+	/// <summary>Starts the game as the player does (scene start), on saves given as "key=value".</summary>
+	public static void Play(params string[] saves)
+	{
+		foreach (var s in saves) PlayerPrefs.SetString(s.Split('=')[0], s.Substring(s.IndexOf('=') + 1));
+		PlayerPrefs.Save();
+		Player.Host.Start(PlayerPrefs.folder, null);
+	}
+
+	/// <summary>Runs frames of the fixed step, without sleeping, until the condition holds (false if it never did).</summary>
+	public static bool RunUntil(Func<bool> done, float maxSeconds = 30)
+	{
+		for (float t = 0; t < maxSeconds; t += Player.Host.FrameTime)
+		{
+			if (done()) return true;
+			Player.Host.Frame();
+		}
+		return done();
+	}
+
+	public static void Run(float seconds) => RunUntil(() => false, seconds);
+
 	public static T Add<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name).AddComponent<T>();
 }
 

@@ -7,6 +7,11 @@ namespace NendUnityPlugin.AD {
 		// Test hook: true between Show and Hide.
 		public bool isShown;
 
+		// A banner placed in a scene loads and shows itself, as the SDK's automatic display does.
+		void Start () {
+			Show();
+		}
+
 		public void Show () {
 			isShown = true;
 			Debug.Log("[nend] banner show " + name);
