@@ -45,8 +45,6 @@ public class Define : MonoBehaviour {
 
 
     public static string IOS_STORE_URL = "https://goo.gl/qvkTx9";
-	//URL
-	public static string AN_STORE_URL = SHARE_URL;
 
 
 	//共有画面の文言
@@ -54,6 +52,8 @@ public class Define : MonoBehaviour {
 
 	//DOWNLOAD_URL
 	public static string SHARE_URL = "http://goo.gl/Eh1K5B";
+	//URL
+	public static string AN_STORE_URL = SHARE_URL;
 	//DOWNLOAD_URLのテキスト
 	public static string SHARE_URL_TEXT = "\nダウンロード⇒"+SHARE_URL;
 

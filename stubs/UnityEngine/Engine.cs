@@ -297,14 +297,11 @@ namespace UnityEngine
 			else obj.destroyed = true;
 		}
 
-		/// <summary>Forgets every object, scene and saved value (tests start each case from here).</summary>
+		/// <summary>Destroys every object, kept ones too, and forgets the frame state (tests start each case from here).</summary>
 		public static void Reset()
 		{
-			foreach (var go in objects)
-			{
-				go.destroyed = true;
-				foreach (var c in go.components) c.destroyed = true;
-			}
+			foreach (var go in objects.ToList())
+				if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
 			objects.Clear();
 			destroyQueue.Clear();
 			coroutines.Clear();
