@@ -145,7 +145,7 @@ namespace Player
 						case Text t when t.enabled && t.text != "": s.Append("  text   " + go.name + ": " + t.text.Replace("\n", " / ") + "\n"); break;
 						case Button b when b.enabled: s.Append("  button " + go.name + (b.interactable ? "" : " (can't be used)") + "\n"); break;
 						case Toggle t when t.enabled: s.Append("  toggle " + go.name + ": " + (t.isOn ? "on" : "off") + "\n"); break;
-						case InputField f when f.enabled: s.Append("  input  " + go.name + ": \"" + f.text + "\"\n"); break;
+						case InputField f when f.enabled: s.Append("  input  " + go.name + ": \"" + f.text + "\" at x " + Math.Round(go.transform.localPosition.x) + "\n"); break;
 						case Slider sl when sl.enabled: s.Append("  slider " + go.name + ": " + sl.value.ToString("0.###", CultureInfo.InvariantCulture) + " of " + sl.maxValue.ToString("0.###", CultureInfo.InvariantCulture) + "\n"); break;
 					}
 				}
