@@ -85,11 +85,16 @@ public abstract class StageTest : FreshTest, IDisposable
 		return port;
 	}
 
-	protected static string NoticeServerFolder()
+	/// <summary>A copy of stubs/notice-server whose notices name the image on this port, not the README's 8765.</summary>
+	protected static string NoticeServerFolder(int port)
 	{
 		var dir = new DirectoryInfo(AppContext.BaseDirectory);
 		while (!Directory.Exists(Path.Combine(dir.FullName, "stubs", "notice-server"))) dir = dir.Parent;
-		return Path.Combine(dir.FullName, "stubs", "notice-server");
+		var copy = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "notice-server")).FullName;
+		foreach (var f in Directory.GetFiles(Path.Combine(dir.FullName, "stubs", "notice-server"))) File.Copy(f, Path.Combine(copy, Path.GetFileName(f)));
+		var index = Path.Combine(copy, "index.html");
+		File.WriteAllText(index, File.ReadAllText(index).Replace("127.0.0.1:8765/", "127.0.0.1:" + port + "/"));
+		return copy;
 	}
 }
 
@@ -317,7 +322,7 @@ public class StageJobTests : StageTest
 	public void Job20_NoticesAndAdSettingsComeFromTheNoticeServer()
 	{
 		int port = FreePort();
-		var server = Process.Start(new ProcessStartInfo("python3", "-u -m http.server " + port + " --bind 127.0.0.1 --directory " + NoticeServerFolder())
+		var server = Process.Start(new ProcessStartInfo("python3", "-u -m http.server " + port + " --bind 127.0.0.1 --directory " + NoticeServerFolder(port))
 			{ RedirectStandardOutput = true, RedirectStandardError = true });
 		try
 		{
@@ -335,6 +340,7 @@ public class StageJobTests : StageTest
 			Relaunch();
 			Assert.True(Await(() => Engine.SceneObjects.Any(g => g.name == "ServerNoticeDialog(Clone)")));
 			Assert.Equal("画像つきのお知らせです。", Shown("NoticeTextWithImage"));
+			Assert.True(Await(() => Go("NoticeImage").GetComponent<Image>().sprite?.rect.width == 64));
 			Assert.False(Go("NoticeTextNoImage").activeSelf);
 		}
 		finally
