@@ -27,7 +27,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) => Cloner.Clone(original, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, t => { t.position = position; t.rotation = rotation; });
 		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
 
 		public static void Destroy(Object obj) => Destroy(obj, 0);
 		public static void Destroy(Object obj, float t) { if (obj) Engine.destroyQueue.Add((obj, Time.time + t)); }
@@ -59,7 +58,6 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -119,13 +117,9 @@ namespace UnityEngine
 		public GameObject gameObject { get => owner; internal set => owner = value; }
 		public Transform transform => owner.transform;
 		public override string name { get => owner.name; set => owner.name = value; }
-		public string tag { get => owner.tag; set => owner.tag = value; }
 		public T GetComponent<T>() => owner.GetComponent<T>();
-		public Component GetComponent(Type type) => owner.GetComponent(type);
-		public T[] GetComponents<T>() => owner.GetComponents<T>();
 		public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
 	}
 
 	public class Behaviour : Component
@@ -155,9 +149,6 @@ namespace UnityEngine
 			var m = Engine.FindMethod(GetType(), methodName);
 			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
 		}
-		public void StopCoroutine(string methodName) => Engine.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName);
-		public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class Transform : Component, IEnumerable
@@ -170,8 +161,6 @@ namespace UnityEngine
 
 		public Transform parent { get => parentTransform; set => SetParent(value, true); }
 		public Transform root => parentTransform == null ? this : parentTransform.root;
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
 		public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
@@ -198,7 +187,6 @@ namespace UnityEngine
 		}
 		public Vector3 up => rotation * Vector3.up;
 
-		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			bool was = gameObject.activeInHierarchy;
@@ -234,7 +222,6 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-		public Vector2 anchoredPosition { get => localPosition; set => localPosition = value; }
 	}
 
 	/// <summary>Copies a hierarchy as Instantiate does: serialized fields, with references inside it pointed at the copies.</summary>

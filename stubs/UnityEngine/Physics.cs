@@ -33,7 +33,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Transform transform => collider ? collider.transform : null;
 		public static implicit operator bool(RaycastHit2D hit) => hit.collider;
 	}
 

@@ -58,7 +58,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh sharedMesh { get; set; }
-		public Mesh mesh { get => sharedMesh; set => sharedMesh = value; }
 	}
 	public class MeshRenderer : Renderer
 	{
@@ -111,7 +110,6 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length { get; set; } = 1;
 	}
 
 	public class AudioSource : Behaviour
@@ -120,7 +118,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1;
 		public float pitch { get; set; } = 1;
 		public bool loop { get; set; }
-		public bool playOnAwake { get; set; }
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = clip != null;
 		public void Stop() => isPlaying = false;
@@ -151,7 +148,6 @@ namespace UnityEngine
 			this.normalizedTime = normalizedTime;
 		}
 		public void SetInteger(string name, int value) => integers[name] = value;
-		public int GetInteger(string name) => integers.TryGetValue(name, out var v) ? v : 0;
 
 		internal void Tick(float dt)
 		{

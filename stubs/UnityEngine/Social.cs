@@ -10,13 +10,11 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
 	}
 
 	public interface IScore
 	{
 		int rank { get; }
-		long value { get; }
 	}
 
 	public interface ILeaderboard
@@ -52,10 +50,8 @@ namespace UnityEngine
 
 		class LocalUser : ILocalUser
 		{
-			public bool authenticated { get; private set; }
 			public void Authenticate(Action<bool> callback)
 			{
-				authenticated = true;
 				Debug.Log("[Social] signed in");
 				callback(true);
 			}
@@ -64,7 +60,6 @@ namespace UnityEngine
 		class Score : IScore
 		{
 			public int rank { get; set; }
-			public long value { get; set; }
 		}
 
 		class Leaderboard : ILeaderboard
@@ -73,7 +68,7 @@ namespace UnityEngine
 			public IScore localUserScore { get; private set; }
 			public void LoadScores(Action<bool> callback)
 			{
-				localUserScore = scores.TryGetValue(id, out var best) ? new Score { rank = 1, value = best } : new Score();
+				localUserScore = scores.ContainsKey(id) ? new Score { rank = 1 } : new Score();
 				callback(true);
 			}
 		}

@@ -39,7 +39,6 @@ namespace UnityEngine.Events
 	{
 		[NonSerialized] Action runtime;
 		public void AddListener(UnityAction call) => runtime += () => call();
-		public void RemoveAllListeners() => runtime = null;
 		public void Invoke()
 		{
 			InvokePersistent(null);
@@ -72,7 +71,6 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text { get; set; } = "";
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Image : Graphic
@@ -86,8 +84,6 @@ namespace UnityEngine.UI
 
 	public struct SpriteState
 	{
-		public Sprite highlightedSprite { get; set; }
-		public Sprite pressedSprite { get; set; }
 		public Sprite disabledSprite { get; set; }
 	}
 
