@@ -1,11 +1,7 @@
-// Stand-in for the GoogleAnalyticsForApps tracking library: each hit is printed and kept; nothing is sent.
-using System.Collections.Generic;
+// Stand-in for the GoogleAnalyticsForApps tracking library: each hit is printed; nothing is sent.
 using UnityEngine;
 
 public class GoogleAnalyticsForApps {
-	// Test hook: every hit so far, as printed.
-	public static List<string> Hits = new List<string>();
-
 	public GoogleAnalyticsForApps (string profileId, string appName, string appVersion, MonoBehaviour behaviour) {
 		Debug.Log("[analytics] " + profileId + " " + appName + " " + appVersion);
 	}
@@ -23,7 +19,6 @@ public class GoogleAnalyticsForApps {
 	}
 
 	void Hit (string hit) {
-		Hits.Add(hit);
 		Debug.Log("[analytics] " + hit);
 	}
 }

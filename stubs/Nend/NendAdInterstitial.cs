@@ -17,13 +17,10 @@ namespace NendUnityPlugin.AD {
 
 		// Test hooks: what was asked so far.
 		public static string LastApiKey;
-		public static string LastSpotId;
 		public static int ShowCount;
-		public static int DismissCount;
 
 		public void Load (string apiKey, string spotId) {
 			LastApiKey = apiKey;
-			LastSpotId = spotId;
 			Debug.Log("[nend] interstitial load apiKey=" + apiKey + " spotId=" + spotId);
 		}
 
@@ -33,15 +30,12 @@ namespace NendUnityPlugin.AD {
 		}
 
 		public void Dismiss () {
-			DismissCount++;
 			Debug.Log("[nend] interstitial dismiss");
 		}
 
 		public static void ResetForTest () {
 			LastApiKey = null;
-			LastSpotId = null;
 			ShowCount = 0;
-			DismissCount = 0;
 		}
 	}
 }
