@@ -4,11 +4,11 @@ using System.Globalization;
 
 /// <summary>
 /// Remembers dates in PlayerPrefs, so time keeps counting while the game is closed. The date is
-/// stored as readable local time, whole seconds.
+/// stored as readable local time to the millisecond, so intervals under a second (fever pops) hold.
 /// </summary>
 public class TimeManager {
 
-	private static string dateFormat = "yyyy/MM/dd HH:mm:ss";
+	private static string dateFormat = "yyyy/MM/dd HH:mm:ss.fff";
 
 	/// <summary>
 	/// Seconds since the date saved under key. A key never saved counts as saved now: it is saved

@@ -440,7 +440,7 @@ public class PopRules : FreshTest
 		PlayerPrefs.SetInt("alreadyPopNum_ball_normal", 70);
 		PlayerPrefs.SetInt("alreadyPopNum_coin", 7);
 		PlayerPrefs.SetInt("alreadyPopNum_item_2", 1);
-		PlayerPrefs.SetString("popDateSaveKey", DateTime.Now.AddSeconds(-60).ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
+		PlayerPrefs.SetString("popDateSaveKey", DateTime.Now.AddSeconds(-60).ToString("yyyy/MM/dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture));
 		World w = null;
 		Scene(() => {
 			w = World.Build();

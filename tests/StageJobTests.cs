@@ -71,7 +71,7 @@ public abstract class StageTest : FreshTest, IDisposable
 	protected static void Do(params string[] commands) { foreach (var c in commands) Player.Host.Run(c); }
 	protected static bool Logged(string line) => Log.Contains(line);
 	protected static string LastBgm() => Log.Last(l => l.StartsWith("BGM "));
-	protected static string Ago(int seconds) => DateTime.Now.AddSeconds(-seconds).ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
+	protected static string Ago(int seconds) => DateTime.Now.AddSeconds(-seconds).ToString("yyyy/MM/dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 	protected static int Pops() => Engine.SceneObjects.Count(g => g.layer >= LayerMask.NameToLayer("ball"));
 	protected const string Quiet = "firstBootFlag=1", Resumed = "stageInitFlag=1";
 	protected const string Product = "jp.co.dorrodex.kimiboku.";
@@ -199,6 +199,10 @@ public class StageJobTests : StageTest
 		PlayerPrefs.SetString("popDateSaveKey", Ago(5));
 		Run(0.1f);
 		Assert.True(Pops() >= 10);
+		int before = Pops();
+		var clock = Stopwatch.StartNew();
+		while (clock.ElapsedMilliseconds < 1500) { Player.Host.Frame(); System.Threading.Thread.Sleep(15); }
+		Assert.InRange(Pops() - before, 1, (int)(clock.Elapsed.TotalSeconds / The<PopManager>().FEVER_POP_INTERVAL_SEC));
 		PlayerPrefs.SetString("feverStartDate", Ago(31));
 		Assert.True(RunUntil(() => !fever.isFeverMode(), 1));
 		Assert.Equal(180, fever.feverBar.maxValue);
