@@ -70,9 +70,9 @@ namespace Player
 			return b;
 		}
 
-		public static GameObject MainCamera(string name = "Main Camera")
+		public static GameObject MainCamera()
 		{
-			var cam = Obj(name);
+			var cam = Obj("Main Camera");
 			cam.tag = "MainCamera";
 			cam.transform.position = new Vector3(0, 0, -10);
 			cam.AddComponent<Camera>();

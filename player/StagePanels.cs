@@ -18,9 +18,8 @@ namespace Player
 			// ---- item panel: tabs 0-3 list items of rarity 1-4, tab 4 the purchase rows ----
 			var itemPanelManager = Obj("ItemPanelManager").AddComponent<ItemPanelManager>();
 			var itemButton = ButtonTo("ItemButton", hud.transform, null, null).gameObject;
-			// The stage's ButtonEvent opens the panel (one on the button itself when the stage has none yet).
-			var buttonEvent = Object.FindObjectOfType<ButtonEvent>() ?? itemButton.AddComponent<ButtonEvent>();
-			itemButton.GetComponent<Button>().onClick.AddPersistentListener(buttonEvent, "OnButtonPress", "item");
+			// The stage's ButtonEvent opens the panel.
+			itemButton.GetComponent<Button>().onClick.AddPersistentListener(Object.FindObjectOfType<ButtonEvent>(), "OnButtonPress", "item");
 			itemPanelManager.itemButton = itemButton;
 			itemPanelManager.iconNewImage = Ui("ItemNewIcon", itemButton.transform);
 			itemPanelManager.iconNewImage.AddComponent<Image>();

@@ -33,10 +33,6 @@ public class AudioManager : MonoBehaviour {
 	private Dictionary<string, AudioClip> bgmClipCache = new Dictionary<string, AudioClip>();
 
 	void Awake () {
-		if (instance != null && instance != this) {
-			Destroy(gameObject);
-			return;
-		}
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 

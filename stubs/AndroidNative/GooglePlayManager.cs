@@ -13,17 +13,14 @@ public enum GPCollectionType {
 
 public class GPScore {
 	public int rank;
-	public long score;
 }
 
 public class GPLeaderBoard {
-	public string id;
 	public long bestScore;
 
 	public GPScore GetCurrentPlayerScore (GPBoardTimeSpan timeSpan, GPCollectionType collection) {
 		GPScore s = new GPScore();
 		s.rank = 1;
-		s.score = bestScore;
 		return s;
 	}
 }
@@ -44,7 +41,6 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager> {
 		GPLeaderBoard board = GetLeaderBoard(leaderBoardName);
 		if (board == null) {
 			board = new GPLeaderBoard();
-			board.id = leaderBoardName;
 			board.bestScore = score;
 			boards[leaderBoardName] = board;
 		} else if (score > board.bestScore) {

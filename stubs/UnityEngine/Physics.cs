@@ -5,20 +5,15 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
-
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity { get; set; }
 		public float gravityScale { get; set; } = 1;
-		public float mass { get; set; } = 1;
-		public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
-		public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force / mass * (mode == ForceMode2D.Force ? Physics2D.fixedStep : 1);
+		public void AddForce(Vector2 force) => velocity += force * Physics2D.fixedStep;
 	}
 
 	public class Collider2D : Behaviour
 	{
-		public Vector2 offset { get; set; }
 		public bool IsTouching(Collider2D other) => other && this is CircleCollider2D a && other is CircleCollider2D b && a.isActiveAndEnabled && b.isActiveAndEnabled
 			&& Vector2.Distance(a.center, b.center) <= a.worldRadius + b.worldRadius;
 	}
@@ -26,7 +21,7 @@ namespace UnityEngine
 	public class CircleCollider2D : Collider2D
 	{
 		public float radius { get; set; } = 0.5f;
-		internal Vector2 center => transform.position + (Vector3)offset;
+		internal Vector2 center => transform.position;
 		internal float worldRadius => radius * Mathf.Max(Mathf.Abs(transform.lossyScale.x), Mathf.Abs(transform.lossyScale.y));
 	}
 

@@ -22,7 +22,6 @@ namespace UnityEngine
 		public static void Log(object message) => Engine.output(message?.ToString() ?? "Null");
 		public static void LogWarning(object message) => Engine.output("Warning: " + message);
 		public static void LogError(object message) => Engine.output("Error: " + message);
-		public static void LogException(Exception e) => Engine.output("Exception: " + e);
 	}
 
 	public static class Application
@@ -203,7 +202,7 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+	[AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class SortingLayerAttribute : Attribute { }
 
 	/// <summary>A real PNG file of a blank (transparent) image of the given size.</summary>

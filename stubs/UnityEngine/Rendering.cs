@@ -97,7 +97,7 @@ namespace UnityEngine
 		public int height { get; protected set; }
 	}
 
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3, ARGB32 = 5 }
 
 	public class Texture2D : Texture
 	{

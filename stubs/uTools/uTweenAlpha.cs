@@ -1,4 +1,4 @@
-// Replacement for uTools' uTweenAlpha: tweens the alpha of the Image (else the Text) on its object.
+// Replacement for uTools' uTweenAlpha: tweens the alpha of the Image on its object.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,18 +10,9 @@ namespace uTools {
 		protected override void Apply (float t) {
 			float alpha = from + (to - from) * t;
 			Image image = GetComponent<Image>();
-			if (image != null) {
-				Color c = image.color;
-				c.a = alpha;
-				image.color = c;
-				return;
-			}
-			Text text = GetComponent<Text>();
-			if (text != null) {
-				Color c = text.color;
-				c.a = alpha;
-				text.color = c;
-			}
+			Color c = image.color;
+			c.a = alpha;
+			image.color = c;
 		}
 	}
 }
