@@ -196,7 +196,7 @@ namespace Player
 			for (int i = 0; i < 5; i++)
 			{
 				var data = purchase.purchaseItemDataList[i];
-				data.iOSProductId = data.AndroidProductId = "jp.co.dorrodex.kimiboku." + productIds[i];
+				data.iOSProductId = data.AndroidProductId = productIds[i];
 				var row = Ui("PurchaseRow" + i, purchaseArea);
 				var container = row.AddComponent<ShopPurchaseItemContainer>();
 				Label("PurchaseName" + i, row.transform, productNames[i]);

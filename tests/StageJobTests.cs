@@ -74,7 +74,6 @@ public abstract class StageTest : FreshTest, IDisposable
 	protected static string Ago(int seconds) => DateTime.Now.AddSeconds(-seconds).ToString("yyyy/MM/dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 	protected static int Pops() => Engine.SceneObjects.Count(g => g.layer >= LayerMask.NameToLayer("ball"));
 	protected const string Quiet = "firstBootFlag=1", Resumed = "stageInitFlag=1";
-	protected const string Product = "jp.co.dorrodex.kimiboku.";
 
 	protected static int FreePort()
 	{
@@ -230,20 +229,19 @@ public class StageJobTests : StageTest
 	[Fact]
 	public void Job14_APaidPurchaseShowsItsGainAndPriceRaisesTheLevelsAndIsCounted()
 	{
-		GoogleIAB.AddSkuForTest(Product + "attack_lvup3", "¥120");
-		GoogleIAB.MarkPaidForTest(Product + "attack_lvup3");
+		GoogleIAB.MarkPaidForTest("attack_lvup3");
 		Stage(12, Quiet, Resumed);
 		Do("click ItemButton", "click ItemTab4");
 		Assert.Equal(("1→7", "¥120"), (Shown("PurchaseSub0a"), Shown("PurchasePrice0")));
 		Do("click PurchaseButton0");
-		Assert.Equal((4, 1, 120), (Saved("statusLvSaveKey_attack"), Saved("purchaseCount_" + Product + "attack_lvup3"), Saved("purchasePriceSum")));
+		Assert.Equal((4, 1, 120), (Saved("statusLvSaveKey_attack"), Saved("purchaseCount_" + "attack_lvup3"), Saved("purchasePriceSum")));
 		Assert.False(Go("LoadingCanvas").activeSelf);
 	}
 
 	[Fact]
 	public void Job15_ThreeDrawGachaGivesARarityThreeFirstShowsNewResultsSharesAndCloses()
 	{
-		GoogleIAB.MarkPaidForTest(Product + "gacha3");
+		GoogleIAB.MarkPaidForTest("gacha3");
 		Stage(12, Quiet, Resumed);
 		Do("click ItemButton", "click ItemTab4", "click PurchaseButton4");
 		Assert.Equal(3, Enumerable.Range(1, 15).Sum(id => Saved("itemHaveNum_" + id)));
@@ -423,11 +421,11 @@ public class StageJobTests : StageTest
 	[Fact]
 	public void AnUnpaidPurchaseFailsWithADialogAndGivesNothing()
 	{
-		GoogleIAB.AddSkuForTest(Product + "money_lvup3", "¥240");
+		GoogleIAB.AddSkuForTest("money_lvup3", "¥240");
 		Stage(12, Quiet, Resumed);
 		Do("click ItemButton", "click ItemTab4", "click PurchaseButton1");
 		Assert.Equal("購入に失敗しました", DialogManager.Instance.Current?.title);
-		Assert.Equal((1, 0), (Saved("statusLvSaveKey_moneyRate"), Saved("purchaseCount_" + Product + "money_lvup3")));
+		Assert.Equal((1, 0), (Saved("statusLvSaveKey_moneyRate"), Saved("purchaseCount_" + "money_lvup3")));
 		Assert.False(Go("LoadingCanvas").activeSelf);
 	}
 

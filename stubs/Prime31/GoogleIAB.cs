@@ -1,17 +1,20 @@
 // Stand-in for Prime31's Google Play billing plug-in (GoogleIAB): nothing is ever paid here. init reports billing
-// supported; queryInventory reports the SKUs of a catalogue that is empty unless a test adds to it; purchaseProduct
-// fails with response 1 unless a test marked that product paid. Events are raised at once, through GoogleIABManager.
+// supported; queryInventory reports the SKUs asked for that the store catalogue (catalogue.tsv beside this file, to
+// which a test may add) holds; purchaseProduct fails with response 1 unless a test marked that product paid. Events
+// are raised at once, through GoogleIABManager.
+using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 public class GoogleIAB {
-	static Dictionary<string, string> catalogue = new Dictionary<string, string>();
+	static Dictionary<string, GoogleSkuInfo> catalogue = LoadCatalogue();
 	static HashSet<string> paid = new HashSet<string>();
 	static HashSet<string> owned = new HashSet<string>();
 
 	// Test hook: puts a product in the store catalogue with its price text.
 	public static void AddSkuForTest (string productId, string price) {
-		catalogue[productId] = price;
+		catalogue[productId] = new GoogleSkuInfo(productId, productId, price);
 	}
 
 	// Test hook: the next purchases of this product succeed (the player never calls this).
@@ -20,9 +23,20 @@ public class GoogleIAB {
 	}
 
 	public static void ResetForTest () {
-		catalogue.Clear();
+		catalogue = LoadCatalogue();
 		paid.Clear();
 		owned.Clear();
+	}
+
+	static Dictionary<string, GoogleSkuInfo> LoadCatalogue () {
+		Dictionary<string, GoogleSkuInfo> skus = new Dictionary<string, GoogleSkuInfo>();
+		foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Prime31", "catalogue.tsv"))) {
+			string[] cells = line.Split('\t');
+			if (cells.Length == 3 && !line.StartsWith("#")) {
+				skus[cells[0]] = new GoogleSkuInfo(cells[0], cells[1], cells[2]);
+			}
+		}
+		return skus;
 	}
 
 	public static void init (string publicKey) {
@@ -34,7 +48,7 @@ public class GoogleIAB {
 		List<GoogleSkuInfo> found = new List<GoogleSkuInfo>();
 		foreach (string productId in skus) {
 			if (productId != null && catalogue.ContainsKey(productId)) {
-				found.Add(new GoogleSkuInfo(productId, catalogue[productId]));
+				found.Add(catalogue[productId]);
 			}
 		}
 		Debug.Log("[billing] queryInventory " + string.Join(",", skus) + " -> " + found.Count + " sku(s)");
