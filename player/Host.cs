@@ -88,12 +88,17 @@ namespace Player
 					GUI.Press(arg);
 					busyFrames = 1;
 					break;
+				case "slide":
+					var slide = arg.Split(' ');
+					if (slide.Length == 2 && int.TryParse(slide[0], out var number) && float.TryParse(slide[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var value)) { GUI.Slide(number, value); busyFrames = 1; }
+					else Say("usage: slide N VALUE");
+					break;
 				case "quit":
 					Engine.Broadcast("OnApplicationQuit");
 					PlayerPrefs.Save();
 					quit = true;
 					break;
-				default: Say("unknown command: " + parts[0] + " (look, tap X Y, touch NAME, click NAME, toggle NAME, type NAME TEXT, yes, no, wait SECONDS, pause, resume, gui LABEL, quit)"); break;
+				default: Say("unknown command: " + parts[0] + " (look, tap X Y, touch NAME, click NAME, toggle NAME, type NAME TEXT, yes, no, wait SECONDS, pause, resume, gui LABEL, slide N VALUE, quit)"); break;
 			}
 		}
 

@@ -174,6 +174,10 @@ public class JobTests : FreshTest
 			Assert.True(Reach("stage", 1));
 			Player.Host.Run("gui Stage & Story Lv Add");
 			Assert.Equal((1, 1), (Saved("currentLevel_story"), Saved("currentLevel_stage")));
+			Player.Host.Run("slide 1 120");
+			Assert.Contains("slider 1 = 99 (1..99)", GUI.drawn);
+			Player.Host.Run("gui Go Stage 99");
+			Assert.Equal((98, 98), (Saved("currentLevel_story"), Saved("currentLevel_stage")));
 		}
 		finally { Define.DEBUG_MODE = false; }
 	}

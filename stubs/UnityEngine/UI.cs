@@ -1,8 +1,9 @@
 // Stand-in for Unity's UI system (UnityEngine.UI, UnityEngine.Events) and immediate-mode GUI: components
-// that keep their state, events that the host fires when a person clicks, toggles or types, and GUI.Button
-// answering true once after the host's `gui LABEL`.
+// that keep their state, events that the host fires when a person clicks, toggles or types, GUI.Button
+// answering true once after the host's `gui LABEL`, and GUI.HorizontalSlider taking the host's `slide N VALUE`.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine.Events;
 
@@ -151,12 +152,17 @@ namespace UnityEngine
 	public static class GUI
 	{
 		static string pressed;
-		/// <summary>Labels of the buttons drawn last frame, for the host to show.</summary>
+		/// <summary>Labels of the buttons and sliders drawn last frame, for the host to show.</summary>
 		public static List<string> drawn = new List<string>();
 		static List<string> drawing = new List<string>();
+		static Dictionary<int, float> slid = new Dictionary<int, float>();
+		static int sliders;
 
 		/// <summary>The host's `gui LABEL`: that button answers true once.</summary>
 		public static void Press(string label) => pressed = label;
+
+		/// <summary>The host's `slide N VALUE`: the Nth slider drawn in a frame (from 1) returns VALUE once.</summary>
+		public static void Slide(int number, float value) => slid[number] = value;
 
 		public static bool Button(Rect position, string text)
 		{
@@ -166,10 +172,17 @@ namespace UnityEngine
 			return true;
 		}
 		public static void Label(Rect position, string text) { }
-		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) => value;
+		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
+		{
+			sliders++;
+			if (slid.Remove(sliders, out float set)) value = Mathf.Clamp(set, leftValue, rightValue);
+			drawing.Add(string.Format(CultureInfo.InvariantCulture, "slider {0} = {1} ({2}..{3})", sliders, value, leftValue, rightValue));
+			return value;
+		}
 
 		internal static void EndFrame()
 		{
+			sliders = 0;
 			drawn = drawing;
 			drawing = new List<string>();
 		}
