@@ -31,7 +31,7 @@ public class EndingTwoManager : MonoBehaviour {
 		// Waits until the warp animation ends, then runs the callback.
 		GameObject effectObj = (GameObject)Instantiate(Resources.Load<GameObject>("Prefab/chara_story/storyCharaWarp"));
 
-		Animation animation = effectObj.GetComponent<Animation>();
+		Animation animation = effectObj.GetComponentInChildren<Animation>();
 
 		while (!animation.IsAnimationEnd()) {
 			yield return null;

@@ -93,7 +93,7 @@ public class TrueBossButton : MonoBehaviour
         //エフェクトを再生するように見せる
 
         GameObject effectObj = Instantiate<GameObject>(Resources.Load<GameObject>("Prefab/chara_story/storyCharaWarp")); 
-        Animation anim = effectObj.GetComponent<Animation>();
+        Animation anim = effectObj.GetComponentInChildren<Animation>();
 
         while (!anim.IsAnimationEnd())
         {

@@ -146,6 +146,15 @@ public class JobTests : FreshTest
 		var saves = new List<string> { "loopCount=1", "currentLevel_story=31", "currentLevel_stage=30" };
 		for (int id = 1; id <= 12; id++) saves.Add("itemHaveNum_" + id + "=1");
 		Play(saves.ToArray());
+		Player.Scenes.Prefab("Prefab/chara_story/storyCharaWarp", () =>
+		{
+			var warp = new GameObject("storyCharaWarp");
+			var child = new GameObject("effect");
+			child.transform.SetParent(warp.transform, false);
+			child.AddComponent<Animator>();
+			child.AddComponent<Animation>();
+			return warp;
+		});
 		Assert.True(Reach("stage"));
 		Run(0.1f);
 		Assert.Equal("扉は開かれた…", GameObject.Find("TrueBossText").GetComponent<Text>().text);
@@ -187,12 +196,16 @@ public class JobTests : FreshTest
 	{
 		Play();
 		Assert.True(Reach("scene_manager", 1));
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");	// a comma-decimal device
 		var item = new Nex8Tracking.Item.Builder().SetName("gacha").Build();
-		Nex8Tracking.Tracker.Instance.DisplayedItems(new List<Nex8Tracking.Item> { item });
+		var quoted = new Nex8Tracking.Item.Builder().SetName("say \"hi\" \\ 3").SetExplanation(null).SetUnitPrice(1.5).Build();
+		Nex8Tracking.Tracker.Instance.DisplayedItems(new List<Nex8Tracking.Item> { item, quoted });
 		Assert.Equal(new[] { "InitializeTracker: YOUR_NEX8_TRACKING_TOKEN", "OpenedApp" }, Log.Where(l => l.StartsWith("InitializeTracker") || l == "OpenedApp"));
 		var shown = Log.Single(l => l.StartsWith("DisplayedItems: "));
 		Assert.StartsWith("DisplayedItems: [{", shown);
 		Assert.Contains("\"en\": \"gacha\"", shown);
+		var second = System.Text.Json.JsonDocument.Parse(shown.Substring("DisplayedItems: ".Length)).RootElement[1];
+		Assert.Equal(("say \"hi\" \\ 3", System.Text.Json.JsonValueKind.Null, 1.5), (second.GetProperty("en").GetString(), second.GetProperty("ee").ValueKind, second.GetProperty("eup").GetDouble()));
 	}
 
 	[Fact]

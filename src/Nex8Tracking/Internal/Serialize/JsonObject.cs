@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace Nex8Tracking.Internal.Serialize {
   /// <summary>
-  /// Builds a flat JSON object by hand; keys and string values are written without escaping.
+  /// Builds a flat JSON object by hand; keys are written without escaping, string values are
+  /// escaped, numbers use the invariant culture and a null value is written as null.
   /// </summary>
   public class JsonObject : IJsonSerializer {
     Dictionary<string, object> keyValuePairs;
@@ -34,11 +36,13 @@ namespace Nex8Tracking.Internal.Serialize {
         object value = pair.Value;
 
         if (IsNumericValue(value)) {
-          sb.Append(value);
+          sb.Append(System.Convert.ToString(value, CultureInfo.InvariantCulture));
         } else if (value is string) {
-          sb.Append("\"" + value + "\"");
+          sb.Append("\"" + EscapeString((string)value) + "\"");
         } else if (value is IJsonSerializer) {
           sb.Append(((IJsonSerializer)value).ToJsonString());
+        } else if (value == null) {
+          sb.Append("null");
         }
 
         sb.Append(",");
@@ -53,6 +57,20 @@ namespace Nex8Tracking.Internal.Serialize {
 
     static bool IsNumericValue(object value) {
       return (value is int || value is float || value is double);
+    }
+
+    static string EscapeString(string value) {
+      StringBuilder sb = new StringBuilder();
+      foreach (char c in value) {
+        if (c == '"' || c == '\\') {
+          sb.Append('\\').Append(c);
+        } else if (c < ' ') {
+          sb.Append("\\u").Append(((int)c).ToString("x4"));
+        } else {
+          sb.Append(c);
+        }
+      }
+      return sb.ToString();
     }
   }
 }
