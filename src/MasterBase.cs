@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 
 public class MasterBase {
@@ -24,18 +25,18 @@ public class MasterBase {
 			value = "0";
 		}
 		
-		// Only int, string, double, float and decimal are set. Numbers are parsed with the current
-		// culture.
+		// Only int, string, double, float and decimal are set. Numbers are parsed with the invariant
+		// culture, as the data writes them with a dot.
 		if(property.PropertyType == typeof(int)){
 			property.SetValue(this, int.Parse(value), null);
 		}else if(property.PropertyType == typeof(string)){
 			property.SetValue(this, value, null);
 		}else if(property.PropertyType == typeof(double)){
-			property.SetValue(this, double.Parse(value), null);
+			property.SetValue(this, double.Parse(value, CultureInfo.InvariantCulture), null);
 		}else if(property.PropertyType == typeof(float)){
-			property.SetValue(this, float.Parse(value), null);
+			property.SetValue(this, float.Parse(value, CultureInfo.InvariantCulture), null);
 		}else if(property.PropertyType == typeof(decimal)){
-			property.SetValue(this, decimal.Parse(value), null);
+			property.SetValue(this, decimal.Parse(value, CultureInfo.InvariantCulture), null);
 		}
 	}
 }

@@ -35,7 +35,7 @@ public class MasterTableBase<T> where T : MasterBase, new() {
 	private void ParseLine(string line, string[] headerElements){
 		var elements = line.Split(',');
 
-		if (elements.Length == 1) {
+		if (line == string.Empty) {
 			/// すでにトリミング済みなので最後に改行(\n)がある時は空行なのでスキップする。
 			return;
 		} else if (elements.Length != headerElements.Length) {

@@ -256,7 +256,7 @@ public class StoryManager : MonoBehaviour {
 	private void StoryCommand(string command, string param){
 		switch(command){
 		case "wait":
-			float waitTime = float.Parse(param);
+			float waitTime = float.Parse(param, System.Globalization.CultureInfo.InvariantCulture);
 			// A negative timer delays the next character: a wait of 1.5 makes the timer -1.5.
 			timer = waitTime * -1;
 
@@ -333,12 +333,13 @@ public class StoryManager : MonoBehaviour {
 			//コマンド処理の邪魔をしないように、ただ通過していく。
             break;
 		case "textSpeed":
-			textDispSec = float.Parse(param);
+			textDispSec = float.Parse(param, System.Globalization.CultureInfo.InvariantCulture);
             break;
         case "voiceFlag":
 			isPlayVoice = bool.Parse(param);
 			break;
         case "textReset":
+            dispText = string.Empty;
             messageText.text = string.Empty;
             break;
         case "skipTap":
@@ -347,7 +348,7 @@ public class StoryManager : MonoBehaviour {
             _progressCurrentText();
             break;
 		case "voicePitch":
-			voicePitch = float.Parse(param);
+			voicePitch = float.Parse(param, System.Globalization.CultureInfo.InvariantCulture);
 			break;
 		}
 	}

@@ -91,6 +91,7 @@ public class MasterRules : FreshTest
 	[Fact]
 	public void RowsMapByHeaderNameWithEmptyNumbersAsZeroAndRowsOfWrongWidthSkipped()
 	{
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");	// a comma-decimal device
 		Master("Items", "rarity,name,attack_num,id,no_such_column\r", "2,Nail,1.5,7,x\r", ",Cup,,8,x", "3,Short,1", "");
 		var table = new ItemMasterTable();
 		table.Load("Master/Items");
@@ -395,6 +396,7 @@ public class StoryRules : FreshTest
 	public void CommandLinesPassWithoutATapAndWaitHoldsTheText()
 	{
 		PlayerPrefs.SetInt("isPlayRebirthSpecialStory", 1);	// the rebirth story opens: chara, fadeIn, wait=2.0, "……"
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");	// a comma-decimal device
 		var story = Story(0);
 		Run(2.5f);
 		Assert.Equal(("", StoryManager.STATE.DISP_TEXT), (story.messageText.text, story.state));
