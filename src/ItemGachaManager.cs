@@ -186,7 +186,7 @@ public class ItemGachaManager : MonoBehaviour {
 			float x = 0f * (wh/640f);
 			float y = -100f * (hh/1136f);
 
-			Rect bottomSaveRect = new Rect(Screen.width * cameraRect.x + x, hh - h + y, w, h);
+			Rect bottomSaveRect = new Rect(Screen.width * cameraRect.x + x, Screen.height * cameraRect.y + hh - h + y, w, h);
 			gachaResultButtonContainer.SetActive (false);
 
 			ScreenShot.Instance.TakeRect (bottomSaveRect, (string imagePath) => {

@@ -98,7 +98,7 @@ public class ItemPanelHintWindow : MonoBehaviour {
         float offsetH = 600f * (h / 1136f); ;
         float offsetX = 25f * (w / 640f);
         float offsetY = -250f * (h / 1136f);
-        Rect rect = new Rect((Screen.width * r.x) + offsetX, h - offsetH + offsetY, offsetW, offsetH);
+        Rect rect = new Rect((Screen.width * r.x) + offsetX, (Screen.height * r.y) + h - offsetH + offsetY, offsetW, offsetH);
         return rect;
     }
 }

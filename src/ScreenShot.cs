@@ -82,6 +82,7 @@ public class ScreenShot : MonoBehaviour {
 		tex.ReadPixels (rect, 0, 0);
 		tex.Apply ();
 		var pngData = tex.EncodeToPNG ();
+		Destroy (tex);
 		var screenShotPath = _getRectScreenShotPath ();
 		File.Delete (screenShotPath);
 		

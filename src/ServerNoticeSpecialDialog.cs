@@ -43,8 +43,9 @@ public class ServerNoticeSpecialDialog : MonoBehaviour {
 
 			if (www.error == null) {
 
-				if (www.texture != null) {
-					image.sprite = Sprite.Create (www.texture, new Rect (0f, 0f, www.texture.width, www.texture.height), Vector2.zero);
+				Texture2D texture = www.texture;
+				if (texture != null) {
+					image.sprite = Sprite.Create (texture, new Rect (0f, 0f, texture.width, texture.height), Vector2.zero);
 				}
 			}
 		}
@@ -55,8 +56,8 @@ public class ServerNoticeSpecialDialog : MonoBehaviour {
 	 */
 	public void OnButtonClick(){
 		// The click goes through the notice server with the article ID and the target link as
-		// query parameters; link_url is appended without escaping.
-		string openUrl = Define.SERVER_NOTICE_ROOT_URL + "article_click?id=" + data.id + "&link_url=" + data.link_url;
+		// query parameters; link_url is escaped so its own query stays inside it.
+		string openUrl = Define.SERVER_NOTICE_ROOT_URL + "article_click?id=" + data.id + "&link_url=" + System.Uri.EscapeDataString(data.link_url);
 		Application.OpenURL(openUrl);
 	}
 }

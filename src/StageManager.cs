@@ -331,7 +331,7 @@ public class StageManager : MonoBehaviour {
 			float height = 348 * rateHeight;
 			
 			// 切り取る座標を設定（Rectの座標は左下を基準にする）
-			Rect rect = new Rect (Screen.width * cameraRect.x, takeHeight - height, width, height);
+			Rect rect = new Rect (Screen.width * cameraRect.x, Screen.height * cameraRect.y + takeHeight - height, width, height);
 
 			ScreenShot.Instance.TakeRect(rect, (string imagePath) => {
 				Debug.Log("imagePath:"+imagePath);

@@ -84,7 +84,8 @@ public abstract class StageTest : FreshTest, IDisposable
 		return port;
 	}
 
-	/// <summary>A copy of stubs/notice-server whose notices name the image on this port, not the README's 8765.</summary>
+	/// <summary>A copy of stubs/notice-server whose notices name the image on this port, not the README's 8765, and
+	/// whose first link carries a query of its own.</summary>
 	protected static string NoticeServerFolder(int port)
 	{
 		var dir = new DirectoryInfo(AppContext.BaseDirectory);
@@ -92,7 +93,7 @@ public abstract class StageTest : FreshTest, IDisposable
 		var copy = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "notice-server")).FullName;
 		foreach (var f in Directory.GetFiles(Path.Combine(dir.FullName, "stubs", "notice-server"))) File.Copy(f, Path.Combine(copy, Path.GetFileName(f)));
 		var index = Path.Combine(copy, "index.html");
-		File.WriteAllText(index, File.ReadAllText(index).Replace("127.0.0.1:8765/", "127.0.0.1:" + port + "/"));
+		File.WriteAllText(index, File.ReadAllText(index).Replace("127.0.0.1:8765/", "127.0.0.1:" + port + "/").Replace("news/1", "news?no=1&from=app"));
 		return copy;
 	}
 }
@@ -337,7 +338,7 @@ public class StageJobTests : StageTest
 			Assert.Equal(("notice-server-nend-api-key", "notice-server-unityads-id", "notice-server-adg-id"),
 				(NendAdInterstitial.LastApiKey, UnityAds.GameId, ADGUnitySDKBanner.AndroidLocationID));
 			Do("click NoticeYes");
-			Assert.Equal(Define.SERVER_NOTICE_ROOT_URL + "article_click?id=1&link_url=https://example.com/news/1", Application.openedUrls.Last());
+			Assert.Equal(Define.SERVER_NOTICE_ROOT_URL + "article_click?id=1&link_url=https%3A%2F%2Fexample.com%2Fnews%3Fno%3D1%26from%3Dapp", Application.openedUrls.Last());
 			Assert.Equal(1, Saved("specialDialogResult_serverNoticeDataId_1"));
 			Relaunch();
 			Assert.True(Await(() => Engine.SceneObjects.Any(g => g.name == "ServerNoticeDialog(Clone)")));
