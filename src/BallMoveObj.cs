@@ -153,7 +153,7 @@ public class BallMoveObj : MonoBehaviour
         {
             a = 1.0f;
         }
-        return (float)Mathf.Acos(a);
+        return Mathf.Acos(a);
     }
 
     void UpdateSpeed()

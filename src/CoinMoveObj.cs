@@ -152,7 +152,7 @@ public class CoinMoveObj : MonoBehaviour
         {
             a = 1.0f;
         }
-        return (float)Mathf.Acos(a);
+        return Mathf.Acos(a);
     }
 
     void UpdateSpeed()

@@ -298,7 +298,7 @@ public class DamageManager : MonoBehaviour {
 	}
 
 	decimal _getDamageNnum(int damageRate){
-		return (statusManager.GetLvParam("attack") + itemManager.GetItemAttackNum()) * (decimal)damageRate;
+		return (statusManager.GetLvParam("attack") + itemManager.GetItemAttackNum()) * damageRate;
 	}
 
 	void updateCatObj(string type){

@@ -30,7 +30,7 @@ public class HighScoreManager : MonoBehaviour
 	}
 	private DISP_MODE dispMode;
 
-	private long MAX_RANKING_SCORE = 9223372036854775807; // long
+	private long MAX_RANKING_SCORE = long.MaxValue;
 
 	// Use this for initialization
 	void Start ()

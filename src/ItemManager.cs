@@ -313,14 +313,14 @@ public class ItemManager : MonoBehaviour {
 					break;
 				case "hour":
 					var date = System.DateTime.Now;
-					if((decimal)date.Hour == itemMaster.pop_condition_num){
+					if(date.Hour == itemMaster.pop_condition_num){
 						result.Add(itemMaster);
 					}
 					break;
 				case "day_of_week":
 					var dateTime = System.DateTime.Now;
 					// DayOfWeek counts Sunday as 0 through Saturday as 6.
-					if((decimal)(int)dateTime.DayOfWeek == itemMaster.pop_condition_num){
+					if((int)dateTime.DayOfWeek == itemMaster.pop_condition_num){
 						result.Add(itemMaster);
 					}
 					break;

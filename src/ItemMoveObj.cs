@@ -140,7 +140,7 @@ public class ItemMoveObj : MonoBehaviour {
 		if(a > 1){
 			a = 1;
 		}
-		return (float)Mathf.Acos(a);
+		return Mathf.Acos(a);
 	}
 
 	void UpdateSpeed () {

@@ -69,8 +69,8 @@ public class ItemPanelDetailWindow : MonoBehaviour {
             // size 600x600.
             float w = Screen.width * r.width;
             float h = Screen.height * r.height;
-            float offsetW = 600f * (w / 640f); ;
-            float offsetH = 600f * (h / 1136f); ;
+            float offsetW = 600f * (w / 640f);
+            float offsetH = 600f * (h / 1136f);
             float offsetX = 25f * (w / 640f);
             float offsetY = -250f * (h / 1136f);
             Rect rect = new Rect((Screen.width * r.x) + offsetX, (Screen.height * r.y) + h - offsetH + offsetY, offsetW, offsetH);
@@ -166,6 +166,6 @@ public class ItemPanelDetailWindow : MonoBehaviour {
     /// </summary>
     string GetReplacedDescription(string text){
         //\nは改行記号
-        return text.Replace ("\\n", "\n");;
+        return text.Replace ("\\n", "\n");
     }
 }

@@ -94,8 +94,8 @@ public class ItemPanelHintWindow : MonoBehaviour {
         // and scaled to the camera viewport.
         float w = Screen.width * r.width;
         float h = Screen.height * r.height;
-        float offsetW = 600f * (w / 640f); ;
-        float offsetH = 600f * (h / 1136f); ;
+        float offsetW = 600f * (w / 640f);
+        float offsetH = 600f * (h / 1136f);
         float offsetX = 25f * (w / 640f);
         float offsetY = -250f * (h / 1136f);
         Rect rect = new Rect((Screen.width * r.x) + offsetX, (Screen.height * r.y) + h - offsetH + offsetY, offsetW, offsetH);

@@ -59,9 +59,9 @@ public class LevelDesignManager : MonoBehaviour
     {
         this.loopHpBase = decimal.Parse(loopHpBaseString);
         this.loopRewardBase = decimal.Parse(loopRewardBaseString);
-        this.levelManager = UnityEngine.Object.FindObjectOfType<LevelManager>();
-        this.itemManager = UnityEngine.Object.FindObjectOfType<ItemManager>();
-        this.statusManager = UnityEngine.Object.FindObjectOfType<StatusManager>();
+        this.levelManager = FindObjectOfType<LevelManager>();
+        this.itemManager = FindObjectOfType<ItemManager>();
+        this.statusManager = FindObjectOfType<StatusManager>();
 
         stageMasterTable = new StageMasterTable();
         stageMasterTable.Load();
@@ -96,7 +96,7 @@ public class LevelDesignManager : MonoBehaviour
     public decimal GetMaxHp()
     {
         //今のところ不定魔王はhp = 0で表示している
-        if (stageMasterData.attack_relative_hp != 0.0000000000000000000000000000M)
+        if (stageMasterData.attack_relative_hp != 0)
         {
             return stageMasterData.attack_relative_hp * this.GetAttackNum();
         }
@@ -135,7 +135,7 @@ public class LevelDesignManager : MonoBehaviour
 
     public bool IsHpHiddenStage()
     {
-        return stageMasterData.attack_relative_hp != 0.0000000000000000000000000000M;
+        return stageMasterData.attack_relative_hp != 0;
     }
 
     //討伐報酬（1周目は固定
@@ -242,7 +242,7 @@ public class LevelDesignManager : MonoBehaviour
     {
         if (!levelManager)
         {
-            levelManager = UnityEngine.Object.FindObjectOfType<LevelManager>();
+            levelManager = FindObjectOfType<LevelManager>();
         }
         return levelManager.getCurrentLevelStage();
     }

@@ -31,7 +31,7 @@ public class RenderTextureCapture : MonoBehaviour {
 			this.ResultHandler();
 		}
 		
-		UnityEngine.Object.Destroy(this);
+		Destroy(this);
 	}
 	
 	protected void Take() {

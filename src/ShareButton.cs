@@ -11,8 +11,6 @@ public class ShareButton : MonoBehaviour
             return;
         }
 
-        int storyNum = FindObjectOfType<LevelManager>().getCurrentLevelStage() + 1;
-
         if (buttonName == "line")
         {
             string text = Define.SHARE_STAGE_LINE_TEXT;

@@ -92,7 +92,7 @@ public class ShopManager : MonoBehaviour {
 
         UpdateItemsTextAndButton();
 
-        ((Image)shopPanel).GetComponent<uTweenPosition>().Toggle();
+        shopPanel.GetComponent<uTweenPosition>().Toggle();
 
         // BGM変更
         string currentBgmName = stageManager.GetMainBgmName();
@@ -108,7 +108,7 @@ public class ShopManager : MonoBehaviour {
     public void hideShop()
     {
         AudioManager.Instance.PlaySe("menu1", 1f);
-        ((Image)shopPanel).GetComponent<uTweenPosition>().Toggle();
+        shopPanel.GetComponent<uTweenPosition>().Toggle();
 
         // BGM変更
         string currentBgmName = stageManager.GetMainBgmName();
@@ -145,7 +145,7 @@ public class ShopManager : MonoBehaviour {
             return;
         }
 
-        ((Image)shopPanel).GetComponent<uTweenPosition>().Toggle();
+        shopPanel.GetComponent<uTweenPosition>().Toggle();
         isShopShowing = false;
     }
 

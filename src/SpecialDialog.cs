@@ -42,7 +42,7 @@ public class SpecialDialog : MonoBehaviour {
 		// サーバからのお知らせダイアログ
 		if(this.id.StartsWith ("serverNoticeDataId_")) {
 			if(buttonName == "yes") {
-				base.GetComponent<ServerNoticeSpecialDialog>().OnButtonClick();
+				GetComponent<ServerNoticeSpecialDialog>().OnButtonClick();
 			}
 			this.Hide ();
 			return;

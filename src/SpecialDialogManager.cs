@@ -242,7 +242,7 @@ public class SpecialDialogManager : MonoBehaviour
     SpecialDialogResult GetSpecialDialogResult(string id)
     {
         int specialDialogResultInt = PlayerPrefs.GetInt(this.GetSpecialDialogResultSaveKey(id), 0);
-        return (SpecialDialogResult)System.Enum.ToObject(typeof(SpecialDialogResult), specialDialogResultInt); 
+        return (SpecialDialogResult)specialDialogResultInt; 
     }
 
     public void SetSpecialDialogResult(string id, SpecialDialogResult specialDialogResult)
