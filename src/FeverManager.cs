@@ -277,8 +277,8 @@ public class FeverManager : MonoBehaviour
 	private string GetFeverGaugeMaxRemainString()
 	{
 		int remainSec = GetFeverGaugeMaxRemainSec ();
-		int minQ = remainSec / 60;
-		return minQ.ToString("D2") + ":" + (remainSec % 60).ToString("D2");
+		int remainMin = remainSec / 60;
+		return remainMin.ToString("D2") + ":" + (remainSec % 60).ToString("D2");
 	}
 
 	private int GetFeverGaugeMaxRemainSec()

@@ -13,7 +13,7 @@ public class HpManager : MonoBehaviour {
 	
 	private decimal maxHp;
 	
-	private StageManager appManager;
+	private StageManager stageManager;
 	private LevelDesignManager levelDesignManager;
 	
 	private uTweenSlider hpBarTweenSlider;
@@ -29,7 +29,7 @@ public class HpManager : MonoBehaviour {
 	
 	void Awake ()
 	{
-		appManager = FindObjectOfType<StageManager>();
+		stageManager = FindObjectOfType<StageManager>();
 		levelDesignManager = FindObjectOfType<LevelDesignManager>();
 		hpBarTweenSlider = hpBar.GetComponent<uTweenSlider>();
 		hpBarRedTweenSlider = hpBarRed.GetComponent<uTweenSlider>();
@@ -97,7 +97,7 @@ public class HpManager : MonoBehaviour {
 		_updateHpBar();
 
 		if (currentHp == 0) {
-			appManager.state = StageManager.STATE.HP_ZERO;
+			stageManager.state = StageManager.STATE.HP_ZERO;
 		}
 	}
 

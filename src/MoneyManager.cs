@@ -62,8 +62,8 @@ public class MoneyManager : MonoBehaviour {
 
                 AudioManager.Instance.PlaySe("se_coinget_1", 1f);
                 Instantiate(coinTapEffectPrefab, obj.transform.position, obj.transform.rotation);
-                GameObject effect2 = Instantiate(coinMoveObjPrefab, obj.transform.position, obj.transform.rotation) as GameObject;
-                effect2.GetComponent<CoinMoveObj>().StartMove(coinGoalPosObj);
+                GameObject moveObj = Instantiate(coinMoveObjPrefab, obj.transform.position, obj.transform.rotation) as GameObject;
+                moveObj.GetComponent<CoinMoveObj>().StartMove(coinGoalPosObj);
                 Destroy(obj);
             }
         }

@@ -29,22 +29,22 @@ public class NumStringConverter : MonoBehaviour {
 					return num.ToString();
 				}
 				
-				var dispNum1 = num / (decimal)Math.Pow(10000d , i );
-				var ketaCount = ((int)dispNum1).ToString().Length;
+				var unitNum = num / (decimal)Math.Pow(10000d , i );
+				var ketaCount = ((int)unitNum).ToString().Length;
 
 				// A single integer digit still gets two decimals, and four integer digits get
 				// none.
 				var beforeKeta = ( ketaCount != 1 ) ? keta - ketaCount  : 2;
 
-				var dispNum2 = ((int)dispNum1).ToString();
-				var dispNum3 = ((int)((dispNum1) % 1 * (decimal)Math.Pow(10d , beforeKeta))).ToString( "D" + beforeKeta );
-				var dispNum4 = dispNum2;
+				var intText = ((int)unitNum).ToString();
+				var decimalText = ((int)((unitNum) % 1 * (decimal)Math.Pow(10d , beforeKeta))).ToString( "D" + beforeKeta );
+				var dispText = intText;
 				if(beforeKeta > 0){
-					dispNum4 = dispNum4 + "." + dispNum3;
+					dispText = dispText + "." + decimalText;
 				}
 
-				dispNum4 = dispNum4 + textAfterList[i];
-				return dispNum4;
+				dispText = dispText + textAfterList[i];
+				return dispText;
 			}
 		}
 		// Values at or past 10^28 fall back to the plain number.

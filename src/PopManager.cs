@@ -209,10 +209,10 @@ public class PopManager : MonoBehaviour
                 setPos.x += UnityEngine.Random.Range(-2.5f, 2.5f);
                 setPos.y += UnityEngine.Random.Range(-2f, 2f);
             }
-            GameObject coinClone = Instantiate(itemPrefab, setPos, transform.rotation) as GameObject;
+            GameObject popClone = Instantiate(itemPrefab, setPos, transform.rotation) as GameObject;
             if (itemId != 0 && itemPrefab.tag == "item")
             {
-                coinClone.GetComponent<Item>().SetItemData(itemId, itemManager.GetItemImageName(itemId));
+                popClone.GetComponent<Item>().SetItemData(itemId, itemManager.GetItemImageName(itemId));
             }
         }
     }

@@ -69,27 +69,27 @@ public class StartSceneManager : MonoBehaviour {
 			int buttonX = buttonMargin;
 			int buttonY = buttonMargin;
 			
-			int buttonWidth = Screen.height / 20;
-			int buttonHeight = buttonWidth + 5;
-			int buttonSize = Screen.width / 2;
+			int buttonHeight = Screen.height / 20;
+			int rowHeight = buttonHeight + 5;
+			int buttonWidth = Screen.width / 2;
 
 			
 			// Starts at 1, leaving the first row empty.
 			int count = 1;
 
-			if (GUI.Button (new Rect (buttonX, buttonY + (count++)*buttonHeight, buttonSize, buttonWidth), "scene_manager")) {
+			if (GUI.Button (new Rect (buttonX, buttonY + (count++)*rowHeight, buttonWidth, buttonHeight), "scene_manager")) {
 				Application.LoadLevel("scene_manager");
 			}
-			if (GUI.Button (new Rect (buttonX, buttonY + (count++)*buttonHeight, buttonSize, buttonWidth), "stage")) {
+			if (GUI.Button (new Rect (buttonX, buttonY + (count++)*rowHeight, buttonWidth, buttonHeight), "stage")) {
 				Application.LoadLevel("stage");
 			}
-			if (GUI.Button (new Rect (buttonX, buttonY + (count++)*buttonHeight, buttonSize, buttonWidth), "story")) {
+			if (GUI.Button (new Rect (buttonX, buttonY + (count++)*rowHeight, buttonWidth, buttonHeight), "story")) {
 				Application.LoadLevel("story");
 			}
-			if (GUI.Button (new Rect (buttonX, buttonY + (count++)*buttonHeight, buttonSize, buttonWidth), "ending")) {
+			if (GUI.Button (new Rect (buttonX, buttonY + (count++)*rowHeight, buttonWidth, buttonHeight), "ending")) {
 				Application.LoadLevel("ending");
 			}
-			if (GUI.Button (new Rect (buttonX, buttonY + (count++)*buttonHeight, buttonSize, buttonWidth), "test")) {
+			if (GUI.Button (new Rect (buttonX, buttonY + (count++)*rowHeight, buttonWidth, buttonHeight), "test")) {
 				Application.LoadLevel("test");
 			}
 

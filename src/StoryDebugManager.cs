@@ -23,20 +23,20 @@ public class StoryDebugManager : MonoBehaviour {
 		{
 		var x = 10;
 		var y = 10;
-		int G = Screen.height / 20;
-		int dy = G + 5;
+		int h = Screen.height / 20;
+		int dy = h + 5;
 		int w = Screen.width / 2;
 		int c = 1;
 
 		//メッセージ
-		GUI.Label(new Rect(x, y,w * 2, G), "Choose storyLv by slider and push play button.");
+		GUI.Label(new Rect(x, y,w * 2, h), "Choose storyLv by slider and push play button.");
 
 		//ストーリーレベルを選んで再生ボタン
-		storyLv = GUI.HorizontalSlider(new Rect(x, y + (c++ * dy),w, G), storyLv, -1f, 75f);
+		storyLv = GUI.HorizontalSlider(new Rect(x, y + (c++ * dy),w, h), storyLv, -1f, 75f);
 		// Snaps the slider to whole numbers; -1 selects the same data the one-time special story
 		// loads.
 		storyLv = (int)storyLv;
-		if( GUI.Button(new Rect(x, y + (c++ * dy),w, G), "Play Story " + storyLv.ToString()) )
+		if( GUI.Button(new Rect(x, y + (c++ * dy),w, h), "Play Story " + storyLv.ToString()) )
 		{
 			// The debug flag and story number go to PlayerPrefs, so they survive the scene load
 			// and StoryManager.Start reads them there.
@@ -46,7 +46,7 @@ public class StoryDebugManager : MonoBehaviour {
 		}
 
 		//ストーリー９９９９
-		if( GUI.Button(new Rect(x, y + (c++ * dy),w, G), "Story9999") )
+		if( GUI.Button(new Rect(x, y + (c++ * dy),w, h), "Story9999") )
 		{
 			FindObjectOfType<StoryManager>().SetDebugModeState(true);
 			FindObjectOfType<StoryManager>().SetDebugModeNo(9999);
@@ -54,7 +54,7 @@ public class StoryDebugManager : MonoBehaviour {
 		}
 
 		//ストーリー１００００
-		if( GUI.Button(new Rect(x, y + (c++ * dy),w, G), "Story10000") )
+		if( GUI.Button(new Rect(x, y + (c++ * dy),w, h), "Story10000") )
 		{
 			FindObjectOfType<StoryManager>().SetDebugModeState(true);
 			FindObjectOfType<StoryManager>().SetDebugModeNo(10000);
@@ -62,13 +62,13 @@ public class StoryDebugManager : MonoBehaviour {
 		}
 
 		//テキスト表示速度最速化
-		if( GUI.Button(new Rect(x, y + (c++ * dy),w, G), "Text Speed Max") )
+		if( GUI.Button(new Rect(x, y + (c++ * dy),w, h), "Text Speed Max") )
 		{
 			FindObjectOfType<StoryManager>().textDispSec = 0f;
 		}
 
 		//ストーリー終了までスキップ
-		if( GUI.Button(new Rect(x, y + (c++ * dy),w, G), "Skip to End") )
+		if( GUI.Button(new Rect(x, y + (c++ * dy),w, h), "Skip to End") )
 		{
 			// StoryManager runs its normal end-of-story step on the next Update, which advances
 			// the saved story level outside debug mode.
@@ -76,13 +76,13 @@ public class StoryDebugManager : MonoBehaviour {
 		}
 
 		//冒頭のストーリーを終えてステージ画面へ
-		if( GUI.Button(new Rect(x, y + (c++ * dy),w, G), "Go to Stage") )
+		if( GUI.Button(new Rect(x, y + (c++ * dy),w, h), "Go to Stage") )
 		{
 			Application.LoadLevel("stage");
 		}
 
 		//デバッグ用表示を隠す
-		if( GUI.Button(new Rect(x, y + (c++ * dy),w, G), "Hide") )
+		if( GUI.Button(new Rect(x, y + (c++ * dy),w, h), "Hide") )
 		{
 			DebugMode = false;
 		}
