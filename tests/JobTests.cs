@@ -1,4 +1,4 @@
-// One test per job of the plan (boot, routing, story, endings, true-boss door, debug panels, tracking, leaderboard):
+// One test per job (boot, routing, story, endings, true-boss door, debug panels, tracking, leaderboard):
 // the game starts as the player starts it, on saves that put it just before the part under test, and the test
 // drives it with the player's own commands and asserts on what the job leaves behind.
 using System.Collections.Generic;
@@ -29,7 +29,7 @@ public class JobTests : FreshTest
 	}, maxSeconds);
 
 	[Fact]
-	public void Job01_BootClearsNotificationsSendsAnalyticsResetsOver50AndGoesToSceneManager()
+	public void BootClearsNotificationsSendsAnalyticsResetsOver50AndGoesToSceneManager()
 	{
 		AndroidNotificationManager.Instance.ScheduleLocalNotification("t", "left from last time", 60);
 		Play("currentLevel_story=60", "currentLevel_stage=60");
@@ -45,14 +45,14 @@ public class JobTests : FreshTest
 	[InlineData("ending3", "isEnd3=1")]
 	[InlineData("story", "currentLevel_story=5", "currentLevel_stage=5")]
 	[InlineData("stage", "currentLevel_story=6", "currentLevel_stage=5")]
-	public void Job02_SceneManagerRoutesEndingsInOrderThenStoryOrStage(string scene, params string[] saves)
+	public void SceneManagerRoutesEndingsInOrderThenStoryOrStage(string scene, params string[] saves)
 	{
 		Play(saves);
 		Assert.True(Reach(scene, 1));
 	}
 
 	[Fact]
-	public void Job03_StoryTypesTextWaitsForTapsThenRaisesStoryLevelAndClearsRebirth()
+	public void StoryTypesTextWaitsForTapsThenRaisesStoryLevelAndClearsRebirth()
 	{
 		Play("currentLevel_story=12", "currentLevel_stage=12", "isPlayRebirthSpecialStory=1");
 		Assert.True(Reach("story"));
@@ -72,7 +72,7 @@ public class JobTests : FreshTest
 	}
 
 	[Fact]
-	public void Job04_Story12ChoiceLabel2SkipsTheEndingAndPlaysOnToTheNextStage()
+	public void Story12ChoiceLabel2SkipsTheEndingAndPlaysOnToTheNextStage()
 	{
 		Play("currentLevel_story=12", "currentLevel_stage=12");
 		Assert.True(Reach("story"));
@@ -92,7 +92,7 @@ public class JobTests : FreshTest
 	[InlineData(12, "isEnd", "ending")]
 	[InlineData(73, "isEnd2", "ending2")]
 	[InlineData(10000, "isEnd3", "ending3")]
-	public void Job05_EndingTagsSaveTheirFlagAndOpenTheirScene(int level, string flag, string scene)
+	public void EndingTagsSaveTheirFlagAndOpenTheirScene(int level, string flag, string scene)
 	{
 		Play("currentLevel_story=" + level, "currentLevel_stage=" + level, "OVER_50_RESET_FLAG=1");
 		Assert.True(Reach("story"));
@@ -102,7 +102,7 @@ public class JobTests : FreshTest
 	}
 
 	[Fact]
-	public void Job24_Ending1WrongPasswordShakesRightOneStartsTheRebirthStory()
+	public void Ending1WrongPasswordShakesRightOneStartsTheRebirthStory()
 	{
 		Play("isEnd=1", "currentLevel_story=12", "currentLevel_stage=12");
 		Assert.True(Reach("ending"));
@@ -119,7 +119,7 @@ public class JobTests : FreshTest
 	}
 
 	[Fact]
-	public void Job25_Ending2LoopButtonStartsTheNextLoopFromStory0()
+	public void Ending2LoopButtonStartsTheNextLoopFromStory0()
 	{
 		Play("isEnd2=1", "currentLevel_story=73", "currentLevel_stage=72", "OVER_50_RESET_FLAG=1");
 		Assert.True(Reach("ending2"));
@@ -132,7 +132,7 @@ public class JobTests : FreshTest
 	}
 
 	[Fact]
-	public void Job26_Ending3RestoresTheLevelsSavedBeforeTheTrueBoss()
+	public void Ending3RestoresTheLevelsSavedBeforeTheTrueBoss()
 	{
 		Play("isEnd3=1", "currentLevel_story=10001", "currentLevel_stage=10000", "savedCurrentLevel_story=31", "savedCurrentLevel_stage=30", "OVER_50_RESET_FLAG=1");
 		Assert.True(Reach("ending3"));
@@ -141,7 +141,7 @@ public class JobTests : FreshTest
 	}
 
 	[Fact]
-	public void Job27_TrueBossDoorOpensAt80PercentAndWarpsToStory9999()
+	public void TrueBossDoorOpensAt80PercentAndWarpsToStory9999()
 	{
 		var saves = new List<string> { "loopCount=1", "currentLevel_story=31", "currentLevel_stage=30" };
 		for (int id = 1; id <= 12; id++) saves.Add("itemHaveNum_" + id + "=1");
@@ -169,7 +169,7 @@ public class JobTests : FreshTest
 	}
 
 	[Fact]
-	public void Job28_DebugPanelsPickScenesAndChangeLevels()
+	public void DebugPanelsPickScenesAndChangeLevels()
 	{
 		Define.DEBUG_MODE = true;
 		try
@@ -192,7 +192,7 @@ public class JobTests : FreshTest
 	}
 
 	[Fact]
-	public void Job29_BootOpensTheTrackerAndItsEventsReachTheSdkStubAsJson()
+	public void BootOpensTheTrackerAndItsEventsReachTheSdkStubAsJson()
 	{
 		Play();
 		Assert.True(Reach("scene_manager", 1));
@@ -209,7 +209,7 @@ public class JobTests : FreshTest
 	}
 
 	[Fact]
-	public void Job30_GooglePlayLeaderBoardConnectsSendsShowsAndRanks()
+	public void GooglePlayLeaderBoardConnectsSendsShowsAndRanks()
 	{
 		GooglePlayConnection.state = GPConnectionState.STATE_DISCONNECTED;
 		Assert.False(GooglePlayLeaderBoard.IsAvailable());

@@ -1,4 +1,4 @@
-// One test per stage job of shared/PLAN.md (jobs 6-23), then the error paths a player meets on the stage. Each
+// One test per stage job, then the error paths a player meets on the stage. Each
 // starts the game as the player does (scene start, routed to the stage by the saved levels), steps frames and
 // taps, clicks and answers through the player's commands. Dates in the saves stand for time that has passed.
 using System;
@@ -101,7 +101,7 @@ public abstract class StageTest : FreshTest, IDisposable
 public class StageJobTests : StageTest
 {
 	[Fact]
-	public void Job06_StageStartPlaysTheEffectFillsTheGaugeAndResumingKeepsTheSavedHp()
+	public void StageStartPlaysTheEffectFillsTheGaugeAndResumingKeepsTheSavedHp()
 	{
 		Play("currentLevel_story=13", "currentLevel_stage=12", "loopCount=1", Quiet);
 		Assert.True(RunUntil(() => The<StageManager>()?.state == StageManager.STATE.START_EFFECT_WAITING));
@@ -121,7 +121,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job07_TappedBallsHitTheBossWithAttackPlusItemsAndTheComboTakesHp()
+	public void TappedBallsHitTheBossWithAttackPlusItemsAndTheComboTakesHp()
 	{
 		Stage(0, Quiet, "alreadyPopNum_ball_normal=2", "statusLvSaveKey_attack=3", "itemHaveNum_1=2");
 		Do("touch ball", "touch ball");
@@ -131,7 +131,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job08_DefeatedBossPaysItsRewardRaisesTheStageAndNextGoesToTheStory()
+	public void DefeatedBossPaysItsRewardRaisesTheStageAndNextGoesToTheStory()
 	{
 		UnityEngine.Random.source = new FirstRandom();
 		var stage = Stage(0, Quiet, "alreadyPopNum_ball_normal=1", "statusLvSaveKey_attack=10");
@@ -149,7 +149,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job09_FirstBootPopsSixtyBallsAndTenCoinsTimeAddsUpToEightyAndTheNextLaunchRestoresThem()
+	public void FirstBootPopsSixtyBallsAndTenCoinsTimeAddsUpToEightyAndTheNextLaunchRestoresThem()
 	{
 		Stage(0);
 		Run(0.1f);
@@ -163,7 +163,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job10_ATappedCoinFliesToTheCounterAndAddsTheMoneyRate()
+	public void ATappedCoinFliesToTheCounterAndAddsTheMoneyRate()
 	{
 		Stage(0, Quiet, Resumed, "alreadyPopNum_coin=1", "statusLvSaveKey_moneyRate=3");
 		Do("touch coin");
@@ -173,7 +173,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job11_ATappedItemFliesToTheButtonAndIsOwnedWithItsAttack()
+	public void ATappedItemFliesToTheButtonAndIsOwnedWithItsAttack()
 	{
 		Stage(0, Quiet, Resumed, "alreadyPopNum_item_7=1");
 		Do("touch item");
@@ -184,7 +184,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job12_FeverGaugeFillsByTheSecondThenFeverPopsFastAndEndsAfterItsTime()
+	public void FeverGaugeFillsByTheSecondThenFeverPopsFastAndEndsAfterItsTime()
 	{
 		Stage(0, Quiet, Resumed, "feverPoint=100", "feverGaugeUpdateDate=" + Ago(5));
 		var fever = The<FeverManager>();
@@ -210,7 +210,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job13_ShopOpensWithItsMusicBuysALevelAndShowsAnAdOnClosing()
+	public void ShopOpensWithItsMusicBuysALevelAndShowsAnAdOnClosing()
 	{
 		Stage(0, Quiet, Resumed, "gameMoneyString=25");
 		var badge = Go("shopCanPurchaseBadge");
@@ -228,7 +228,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job14_APaidPurchaseShowsItsGainAndPriceRaisesTheLevelsAndIsCounted()
+	public void APaidPurchaseShowsItsGainAndPriceRaisesTheLevelsAndIsCounted()
 	{
 		GoogleIAB.MarkPaidForTest("attack_lvup3");
 		Stage(12, Quiet, Resumed);
@@ -240,7 +240,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job15_ThreeDrawGachaGivesARarityThreeFirstShowsNewResultsSharesAndCloses()
+	public void ThreeDrawGachaGivesARarityThreeFirstShowsNewResultsSharesAndCloses()
 	{
 		GoogleIAB.MarkPaidForTest("gacha3");
 		Stage(12, Quiet, Resumed);
@@ -258,7 +258,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job16_ItemPanelListsTabsAndShowsDetailHintUrlAndCollectionShare()
+	public void ItemPanelListsTabsAndShowsDetailHintUrlAndCollectionShare()
 	{
 		Stage(12, Quiet, Resumed, "itemHaveNum_11=2", "itemNewState_11=1");
 		Assert.True(Go("ItemNewIcon").activeSelf);
@@ -278,7 +278,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job17_ConfigSavesAndAppliesItsTogglesAndOffersTheLeaderboard()
+	public void ConfigSavesAndAppliesItsTogglesAndOffersTheLeaderboard()
 	{
 		Stage(0, Quiet, Resumed);
 		Do("click configButton");
@@ -295,7 +295,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job18_BestComboIsShownSentToTheLeaderboardAndItsRankShownInTurn()
+	public void BestComboIsShownSentToTheLeaderboardAndItsRankShownInTurn()
 	{
 		Stage(0, Quiet, Resumed, "alreadyPopNum_ball_normal=1", "statusLvSaveKey_attack=3", "currentHpString=50");
 		Do("touch ball");
@@ -310,7 +310,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job19_AStageStartDialogShowsItsAnswerIsSavedAndItsActionRuns()
+	public void AStageStartDialogShowsItsAnswerIsSavedAndItsActionRuns()
 	{
 		Stage(1, Quiet);
 		Assert.True(RunUntil(() => The<SpecialDialogManager>().isDialogShowing, 1));
@@ -322,7 +322,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job20_NoticesAndAdSettingsComeFromTheNoticeServer()
+	public void NoticesAndAdSettingsComeFromTheNoticeServer()
 	{
 		int port = FreePort();
 		var server = Process.Start(new ProcessStartInfo("python3", "-u -m http.server " + port + " --bind 127.0.0.1 --directory " + NoticeServerFolder(port))
@@ -354,7 +354,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job21_BannerHidesAroundFeverAndInterstitialsComeEveryOtherRequestOncePerResume()
+	public void BannerHidesAroundFeverAndInterstitialsComeEveryOtherRequestOncePerResume()
 	{
 		Stage(2, Quiet, Resumed, "alreadyPopNum_ball_normal=4", "currentHpString=400");
 		Assert.True(Await(() => Engine.SceneObjects.Any(g => g.name == "NendAdBanner(Clone)" && g.GetComponent<NendAdBanner>().isShown)));
@@ -376,7 +376,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job22_StageAndHintSharesCarryTheirTextsAndScreenshots()
+	public void StageAndHintSharesCarryTheirTextsAndScreenshots()
 	{
 		Stage(12, Quiet, Resumed, "loopCount=1");
 		Do("click StageShareLine", "click StageShareTwitter");
@@ -390,7 +390,7 @@ public class StageJobTests : StageTest
 	}
 
 	[Fact]
-	public void Job23_PausingSchedulesTheFeverAndDailyRemindersUnlessTurnedOffAndResumingClearsThem()
+	public void PausingSchedulesTheFeverAndDailyRemindersUnlessTurnedOffAndResumingClearsThem()
 	{
 		Stage(0, Quiet, Resumed, "feverPoint=100");
 		var notices = SA_Singleton<AndroidNotificationManager>.Instance;
